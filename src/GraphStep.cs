@@ -1,0 +1,28 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the step label for one graph sprite; any other sprite leaves the text as it is.
+/// </summary>
+public class GraphStep : MonoBehaviour
+{
+    [SerializeField]
+    TextMeshProUGUI stepText;
+    [SerializeField]
+    Image graphImage;
+    
+    private void Update()
+    {
+        // Runs every frame and needs graphImage to have a sprite.
+        string result = graphImage.sprite.name.ToString();
+        if (result == "RealGraph1_24")
+        {
+           stepText.text = "Running Profile_1, Step 7";
+        }
+    }
+    private void OnDisable()
+    {
+       
+    }
+}
