@@ -472,16 +472,28 @@ public class HomeScreen : MonoBehaviour
         ResetTexts();
     }
 
+    /// <summary>
+    /// Each graph segment button shows its own outline and hides the other two.
+    /// </summary>
     public void CoolingOne()
     {
+        coolOutlineOne.SetActive(true);
+        coolOutlineTwo.SetActive(false);
+        warmOutline.SetActive(false);
     }
 
     public void CoolingTwo()
     {
+        coolOutlineOne.SetActive(false);
+        coolOutlineTwo.SetActive(true);
+        warmOutline.SetActive(false);
     }
 
     public void WarmingGraph()
     {
+        coolOutlineOne.SetActive(false);
+        coolOutlineTwo.SetActive(false);
+        warmOutline.SetActive(true);
     }
 
     private void ViewProfile()
