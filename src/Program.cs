@@ -117,7 +117,7 @@ openScreen > enterBtn";
         foreach (var (pager, slides) in new[] { ("homeSlides", 3), ("runSlides", 4), ("profileSlides", 2) })
         {
             var script = Get<MonoBehaviour>(pager);
-            script.GetType().GetField("slideCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, slides);
+            SlideCount(script).SetValue(script, slides);
         }
         Get<RadioButtons>("runSlides").isRunLog = true;
 
@@ -214,7 +214,7 @@ openScreen > enterBtn";
             if (Shared.TryGetValue(script.GetType().Name + "." + f.Name, out string paths) != shared) continue;
 
             IEnumerable<GameObject> objects = shared ? paths.Split(' ').Select(p => Player.Find(root, p))
-                : (f.FieldType.IsArray ? Enumerable.Range(0, SlideCount(script) + 1).Select(i => f.Name + i) : new[] { f.Name })
+                : (f.FieldType.IsArray ? Enumerable.Range(0, (int)SlideCount(script).GetValue(script) + 1).Select(i => f.Name + i) : new[] { f.Name })
                     .Select(name => Player.Find(script.gameObject, name) ?? Add(script.gameObject, name + (type == typeof(GameObject) && name != "log_1" && name != "content" ? "-" : "")));
             object[] values = objects.Select(o => type != typeof(GameObject) ? Get(o, type) : shared ? o : (object)Get(o, typeof(Image)).gameObject).ToArray();
             foreach (var bar in values.OfType<RectTransform>()) bar.offsetMin = new Vector2(0, -120); // the scroll bars' starting offsets
@@ -229,8 +229,7 @@ openScreen > enterBtn";
         }
     }
 
-    static int SlideCount(MonoBehaviour pager) =>
-        (int)pager.GetType().GetField("slideCount", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pager);
+    static FieldInfo SlideCount(MonoBehaviour pager) => pager.GetType().GetField("slideCount", BindingFlags.Instance | BindingFlags.NonPublic);
 
     static void Click(string path, UnityAction action) => Get<Button>(path).onClick.AddListener(action);
 
