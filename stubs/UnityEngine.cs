@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name { get; set; }
     }
 
     /// <summary>A blank placeholder: only its name.</summary>
@@ -68,7 +68,6 @@ namespace UnityEngine
         static int added;
         internal readonly int order = ++added;
         public GameObject gameObject { get; internal set; }
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : class => gameObject.GetComponentInChildren<T>();
     }
@@ -83,7 +82,6 @@ namespace UnityEngine
             gameObject.parent?.children.Remove(gameObject);
             gameObject.parent = parent?.gameObject;
             parent?.gameObject.children.Add(gameObject);
-            Player.Current?.Refresh();
         }
     }
 
