@@ -425,11 +425,13 @@ public class HomeScreen : MonoBehaviour
 
     /// <summary>
     /// This is raised by the Login event subscribed in OnEnable. It reveals the user name in the
-    /// user colour.
+    /// user colour, and returns the run state to "Idle" from the "Login" that LoginBtn and
+    /// PriorRunReview set.
     /// </summary>
     public void OnLogin()
     {
         ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        status.text = "Idle";
         userNameText.color = userColor;
         userName.gameObject.SetActive(true);
     }

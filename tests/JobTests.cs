@@ -55,6 +55,10 @@ public class JobTests
         s.Do("click loginTxtBtn");
         Assert.True(s.Shown("mainScreen/loginScreen"));
         Assert.Equal("Login", s.Status);
+        s.Do("click loginBtn");
+        Assert.Equal("Idle", s.Status);
+        s.Do("click warming");
+        Assert.Equal("Warming", s.Status);
     }
 
     [Fact]
