@@ -143,7 +143,6 @@ openScreen > enterBtn";
         Click("homeBtn", root.GetComponent<Menu>().Home);
         Click("loginTxtBtn", home.LoginBtn);
         Click("priorBtn", home.PriorRunReview);
-        
         Click("entryPanel/run", home.InfoFieldEntries);
         var settings = Get<SettingsScreen>("settingsPanel");
         foreach (FieldInfo f in typeof(SettingsScreen).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
@@ -160,7 +159,6 @@ openScreen > enterBtn";
         foreach (FieldInfo f in typeof(UserScreen).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) OnChange(f.GetValue(users), users.AddUser);
         var logs = Get<LogsScreen>("logsPanel");
         Click("runEntry", logs.UserLog);
-        
         Click("log_1", logs.LogChange);
         Click("log_1a", logs.LogChange);
         foreach (string path in new[] { "loginScreen/userName", "loginScreen/password" })
