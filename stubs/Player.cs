@@ -25,7 +25,7 @@ namespace UnityEngine
         readonly GameObject root;
         readonly TextWriter output;
         readonly List<MonoBehaviour> scripts;
-        readonly List<(IEnumerator routine, int frame)> coroutines = new();
+        readonly List<(IEnumerator routine, int frame, MonoBehaviour owner)> coroutines = new();
         int frames;
 
         /// <summary>Loads the scene: Awake/OnEnable for each active script, then the first frame.</summary>
@@ -147,7 +147,7 @@ namespace UnityEngine
         }
 
         /// <summary>OnEnable/OnDisable (Awake before the first OnEnable) for each script whose object has
-        /// turned on or off in the hierarchy.</summary>
+        /// turned on or off in the hierarchy; turning off also ends the script's coroutines.</summary>
         internal void Refresh()
         {
             foreach (var script in scripts)
@@ -155,6 +155,7 @@ namespace UnityEngine
                 bool on = script.gameObject.activeInHierarchy;
                 if (on == script.isEnabled) continue;
                 script.isEnabled = on;
+                if (!on) coroutines.RemoveAll(c => c.owner == script);
                 if (on && !script.awake)
                 {
                     script.awake = true;
@@ -176,15 +177,15 @@ namespace UnityEngine
             foreach (var due in coroutines.Where(c => c.frame <= frames).ToList())
             {
                 coroutines.Remove(due);
-                StartCoroutine(due.routine);
+                StartCoroutine(due.routine, due.owner);
             }
         }
 
         /// <summary>Runs the routine to its next yield; it goes on after the frames that it waits for.</summary>
-        internal void StartCoroutine(IEnumerator routine) => Call(() =>
+        internal void StartCoroutine(IEnumerator routine, MonoBehaviour owner) => Call(() =>
         {
             if (routine.MoveNext())
-                coroutines.Add((routine, frames + Mathf.RoundToInt(((routine.Current as WaitForSeconds)?.seconds ?? 0) / Time.deltaTime)));
+                coroutines.Add((routine, frames + Mathf.RoundToInt(((routine.Current as WaitForSeconds)?.seconds ?? 0) / Time.deltaTime), owner));
         });
 
         void Send(MonoBehaviour script, string message)

@@ -88,7 +88,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool awake, isEnabled, started;
-        public void StartCoroutine(IEnumerator routine) => Player.Current.StartCoroutine(routine);
+        public void StartCoroutine(IEnumerator routine) => Player.Current.StartCoroutine(routine, this);
     }
 
     /// <summary>Remembers the state it was last told to play.</summary>
