@@ -16,10 +16,14 @@ public class ExitFlow : MonoBehaviour
     GameObject _exitPanel;
 
     /// <summary>
-    /// Listeners are added on every enable, so each re-enable adds another handler per button.
+    /// OnEnable runs on every enable, so listeners are removed before adding; otherwise each
+    /// re-enable would add another handler per button.
     /// </summary>
     private void OnEnable()
     {
+        _exitBtn.onClick.RemoveListener(Exit);
+        _yes.onClick.RemoveListener(ExitYesBtn);
+        _no.onClick.RemoveListener(ExitNoBtn);
         _exitBtn.onClick.AddListener(Exit);
         _yes.onClick.AddListener(ExitYesBtn);
         _no.onClick.AddListener(ExitNoBtn);

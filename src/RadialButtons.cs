@@ -31,7 +31,7 @@ public class RadialButtons : MonoBehaviour
         radialNum = 0;
         _leftBtn.onClick.AddListener(Left);
         _rightBtn.onClick.AddListener(Right);
-        // Computed but never read; Calculate counts any movement as a swipe.
+        // Calculate counts only a movement past this as a swipe.
         dragDistance = Screen.height * 15 / 100; //dragDistance is 15% height of the screen
     }
     //------- [Left_and_Right]-------
@@ -111,8 +111,8 @@ public class RadialButtons : MonoBehaviour
         float abs_x = Mathf.Abs(initialPos.x - finalPos.x);
         float abs_y = Mathf.Abs(initialPos.y - finalPos.y);
 
-        // A click with no movement is ignored; any other movement counts, even a single pixel.
-        if(abs_x > 0 || abs_y > 0)
+        // A click, or one that drifts a few pixels, is ignored; only a drag past dragDistance counts.
+        if(abs_x > dragDistance || abs_y > dragDistance)
         {
             // Mostly vertical drags are ignored, so scrolling up or down does not change the
             // slide.

@@ -30,12 +30,14 @@ public class Timer : MonoBehaviour
     }
 
     /// <summary>
-    /// Resetting here makes each enable restart the full countdown with empty readings.
+    /// Resetting here makes each enable restart the full countdown with empty readings. Turning off
+    /// ends the Wait coroutine, so the wait flag is cleared here too.
     /// </summary>
     void OnDisable()
     {
         totalTime = 300f;
         timerOn = true;
+        isWait = false;
         chamberTime.text = " ";
         sampleTime.text = " ";
     }

@@ -153,6 +153,9 @@ public class JobTests
         s.Do("click stopBtn", "click yesBtn", "click runLast", "click run");
         Assert.Equal("05:00", s.Text("showRunLog/timerText"));
         Assert.Equal(" ", s.Text("showRunLog/chamberTime"));
+        // Leaving during the hold at 00:10 must not freeze the next run's countdown.
+        s.Do("wait 14.6", "click stopBtn", "click yesBtn", "click runLast", "click run", "wait 2");
+        Assert.Equal("04:58", s.Text("showRunLog/timerText"));
     }
 
     [Fact]
@@ -424,6 +427,8 @@ public class JobTests
 
         s.Do("click stopBtn", "click yesBtn", "click viewProfile", "click profileSlides/_rightBtn");
         Assert.Equal(new[] { false, true, false }, new[] { 0, 1, 2 }.Select(i => s.Shown("profileSlides/panels" + i)));
+        s.Do("swipe 500 498");
+        Assert.True(s.Shown("profileSlides/panels1"));
         s.Do("swipe 900 300");
         Assert.True(s.Shown("profileSlides/panels2"));
         s.Do("swipe 300 900");
