@@ -133,7 +133,7 @@ public class HomeScreen : MonoBehaviour
             else if (Login.loginStatus)
             {
                 Menu.menuInstance.AllButtonsInteraction(true);
-                ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+                ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
                 mainScreen.SetActive(true);
                 Menu.menuInstance.GoToRunTestInfo();
                 Debug.Log("Runast1");
@@ -142,7 +142,7 @@ public class HomeScreen : MonoBehaviour
         }
         else
         {
-            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
             mainScreen.SetActive(true);
 
             Menu.menuInstance.GoToRunTestInfo();
@@ -163,7 +163,7 @@ public class HomeScreen : MonoBehaviour
     {
         if (loginText.text == "Login")
         {
-            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
             loginScreen.SetActive(true);
             backBtn.image.color = userColor;
             status.text = "Login";
@@ -189,12 +189,12 @@ public class HomeScreen : MonoBehaviour
             if (status.text == "Enter Run Information")
             {
                 status.text = "Idle";
-                ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+                ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
                 entryPanel.SetActive(false);
                 Debug.Log("real logout");
             }
 
-            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
             Menu.menuInstance.DisableAllPanels();
             ResetTexts();
             homeScreen.SetActive(true);
@@ -232,7 +232,7 @@ public class HomeScreen : MonoBehaviour
         simulationUserName.text = userNameText.text;
         leftPanel.SetActive(false);
         topPanel.SetActive(false);
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
 
     }
 
@@ -260,7 +260,7 @@ public class HomeScreen : MonoBehaviour
         userBtn.image.color = whiteColor;
         calBtn.image.color = whiteColor;
         profilesBtn.image.color = whiteColor;
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
     }
 
     /// <summary>
@@ -344,7 +344,7 @@ public class HomeScreen : MonoBehaviour
         loginTxtBtn.SetActive(true);
         status.text = "Idle";
 
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
 
         Debug.Log("LoginAction");
 
@@ -430,7 +430,7 @@ public class HomeScreen : MonoBehaviour
     /// </summary>
     public void OnLogin()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
         status.text = "Idle";
         userNameText.color = userColor;
         userName.gameObject.SetActive(true);
@@ -525,7 +525,7 @@ public class HomeScreen : MonoBehaviour
         }
         if (loginText.text == "Login")
         {
-            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
             loginScreen.SetActive(true);
             backBtn.image.color = userColor;
             status.text = "Login";
@@ -542,7 +542,7 @@ public class HomeScreen : MonoBehaviour
     public void RunPreset()
     {
         homeScreen.SetActive(true);
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         mainScreen.SetActive(true);
 
         Menu.menuInstance.GoToRunTestInfo();

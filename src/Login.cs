@@ -167,7 +167,7 @@ public class Login : MonoBehaviour
             BackBtn.interactable = false;
             loginMainBtn.gameObject.SetActive(true);
             this.gameObject.SetActive(false);
-            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+            ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
             Menu.menuInstance.DisableAllPanels();
             HomeScreen.homeInstance.ChangeIconColor();
             homeScreen.gameObject.SetActive(true);

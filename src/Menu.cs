@@ -104,7 +104,7 @@ public class Menu : MonoBehaviour
         // Home panel is not in DisableAllPanels, so it is switched on here rather than left as the
         // only survivor.
         DisableAllPanels();
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
         homePanel.SetActive(true);
     }
     /// <summary>
@@ -146,7 +146,7 @@ public class Menu : MonoBehaviour
     public void Home()
     {
         DisableAllPanels();
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.ONE);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.ONE);
         homePanel.SetActive(true);
 
         HomeScreen.homeInstance.ChangeIconColor();
@@ -160,7 +160,7 @@ public class Menu : MonoBehaviour
     }
     public void Settings()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         // Must come before the panel is shown, since it hides every panel, including the one about
         // to open.
         SelectScreen();
@@ -176,7 +176,7 @@ public class Menu : MonoBehaviour
     }
     public void Logs()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         SelectScreen();
         logsPanel.SetActive(true);
         logs.image.color = buttonSelectedColor;
@@ -184,7 +184,7 @@ public class Menu : MonoBehaviour
     }
     public void Profiles()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         SelectScreen();
         // Resets the profiles list to its starting scroll position every time the screen opens.
         ProfilesScroll();
@@ -194,7 +194,7 @@ public class Menu : MonoBehaviour
     }
     public void UsersScreen()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         SelectScreen();
         userScreenPanel.SetActive(true);
         userScreen.image.color = buttonSelectedColor;
@@ -202,7 +202,7 @@ public class Menu : MonoBehaviour
     }
     public void Calibrations()
     {
-        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Sloat.TWO);
+        ThemeChanger.themeChangerInstance.ChangeTheme(ThemeChanger.Slot.TWO);
         SelectScreen();
         calibrationPanel.SetActive(true);
         calibration.image.color = buttonSelectedColor;

@@ -8,7 +8,7 @@ using TMPro;
 /// </summary>
 public class ThemeChanger : MonoBehaviour
 {
-    public enum Sloat
+    public enum Slot
     {
         ONE,
         TWO
@@ -35,17 +35,17 @@ public class ThemeChanger : MonoBehaviour
     {
         // Theme ONE is applied at start, so the header begins with colorOne whatever the scene
         // colours were.
-        ChangeTheme(Sloat.ONE);
+        ChangeTheme(Slot.ONE);
     }
 
     /// <summary>
     /// Text and images get the same colour, so both arrays follow one theme.
     /// </summary>
-    public void ChangeTheme(Sloat Sloat)
+    public void ChangeTheme(Slot slot)
     {
-        switch (Sloat)
+        switch (slot)
         {
-            case Sloat.ONE:
+            case Slot.ONE:
                 foreach(TextMeshProUGUI t in TopPanelText)
                 {
                     t.color = colorOne;
@@ -58,7 +58,7 @@ public class ThemeChanger : MonoBehaviour
                 
                 break;
             
-            case Sloat.TWO:
+            case Slot.TWO:
                 foreach (TextMeshProUGUI t in TopPanelText)
                 {
                     t.color = colorTwo;
