@@ -29,7 +29,7 @@ public class LogsScreen : MonoBehaviour
     /// isStartDate and isEndDate are shared by the event and run pickers, so opening one family's
     /// picker clears the flag the other family relies on.
     /// </summary>
-    public bool isEvent,isStartDate,isEndDate, isExport, isRunReview, isRunEviewExport;
+    public bool isEvent,isStartDate,isEndDate, isExport, isRunReview, isRunReviewExport;
     public GameObject eventStartDateCalendar , eventEndDateCalendar, runStartDateCalendar, runEndDateCalendar;
 
     int dateNow;
@@ -164,13 +164,13 @@ public class LogsScreen : MonoBehaviour
                 content.GetComponent<RectTransform>().offsetMin = new Vector2(0, -55f);
                 HomeScreen.homeInstance.status.text = "Event Log";
             }
-            else if(isRunEviewExport)
+            else if(isRunReviewExport)
             {
                 // Returning from review export reopens the run review and leaves isLogsSubPanels
                 // set, so the next Back press closes the review.
                 runReviewPanel.SetActive(true);
                 reviewExportPanel.SetActive(false);
-                isRunEviewExport = false;
+                isRunReviewExport = false;
                 Debug.Log("back_2");
                 HomeScreen.homeInstance.status.text = "Run Review: MyRun";
             }
@@ -245,7 +245,7 @@ public class LogsScreen : MonoBehaviour
 
         reviewExportPanel.SetActive(true);
         Login.isLogsPanel = true;
-        isRunEviewExport = true;
+        isRunReviewExport = true;
         Login.isLogsSubPanels = true;
         HomeScreen.homeInstance.status.text = "Export Run File";
     }
