@@ -15,8 +15,7 @@ public class GraphStep : MonoBehaviour
     private void Update()
     {
         // Runs every frame and needs graphImage to have a sprite.
-        string result = graphImage.sprite.name.ToString();
-        if (result == "RealGraph1_24")
+        if (graphImage.sprite.name == "RealGraph1_24")
         {
            stepText.text = "Running Profile_1, Step 7";
         }
