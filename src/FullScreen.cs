@@ -16,9 +16,7 @@ public class FullScreen : MonoBehaviour
     /// </summary>
     private void FullScreenMode()
     {
-        bool FullScreen = Screen.fullScreen;
-        Screen.fullScreen = FullScreen;
-        if (FullScreen)
+        if (Screen.fullScreen)
         {
             Screen.fullScreen = !Screen.fullScreen;
         }
